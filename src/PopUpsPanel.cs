@@ -37,6 +37,7 @@ public class PopUpsPanel : MonoBehaviour {
 
     public void OnMainMenuButtonClicked()
     {
+        Time.timeScale = 1;
         // Unloads "Main" before loading "Start".
         SceneManager.UnloadScene("Main");
         SceneManager.LoadScene("Start");

@@ -30,13 +30,13 @@ public class StartPanel : MonoBehaviour {
             if (GPGS.instance.IsAuthenticate())
             {
 
+                UIManager.instance.startPanel.SetActive(false);
+                UIManager.instance.SelectModePanel.SetActive(true);
                 // Pending invitations send the player straight into online mode.
                 if(GPGS.instance.allInvitation.Count >0)
                 {
                     SelectMode.Instance.OnOnlineButtonClicked();
                 }
-                UIManager.instance.startPanel.SetActive(false);
-                UIManager.instance.SelectModePanel.SetActive(true);
                 StopCoroutine(CheckForLoginGoogle());
             }
             else

@@ -1,0 +1,62 @@
+// Stand-in for the Unity engine: Behaviour, MonoBehaviour, coroutines and yield instructions.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Behaviour : Component
+    {
+        bool on = true;
+        public bool enabled
+        {
+            get => on;
+            set
+            {
+                if (on == value) return;
+                on = value;
+                if (this is MonoBehaviour b) { if (value) Engine.Wake(b); else Engine.Sleep(b, false); }
+            }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started, live;
+        public Coroutine StartCoroutine(IEnumerator e) => Engine.Run(this, e);
+        public void StopCoroutine(IEnumerator e) => Engine.Stop(this, c => c.e == e);
+        public void StopCoroutine(Coroutine r) => Engine.Stop(this, c => c == r);
+        public void StopAllCoroutines() => Engine.Stop(this, c => true);
+        public void Invoke(string m, float t) => InvokeRepeating(m, t, 0);
+        public void InvokeRepeating(string m, float t, float rate) => Engine.invokes.Add(new Engine.Inv { b = this, m = m, at = Time.t + t, rate = rate });
+        public void CancelInvoke(string m = null) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.b, this) && (m == null || i.m == m) && (i.off = true));
+        public static void print(object m) => Debug.Log(m);
+        internal override void Fresh() => awoken = started = live = false;
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour b;
+        internal IEnumerator e;
+        internal object y;
+        internal int f;
+        internal double at;
+        internal bool done;
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float s;
+        public WaitForSeconds(float seconds) { s = seconds; }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; private set; }
+        public float progress { get; private set; } = 0.9f;
+        public bool allowSceneActivation = true;
+        public event Action<AsyncOperation> completed;
+        internal void Done() { isDone = true; progress = 1; completed?.Invoke(this); }
+    }
+}

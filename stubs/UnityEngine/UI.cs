@@ -1,0 +1,58 @@
+// Stand-in for the Unity engine: UnityEvent and the uGUI components (Graphic, Text, Image, Button, Slider, Toggle).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public abstract class UnityEventBase
+    {
+        internal List<Delegate> ls = new List<Delegate>();
+        public void RemoveAllListeners() => ls.Clear();
+        internal UnityEventBase Copy(Dictionary<object, object> map)
+        {
+            var c = (UnityEventBase)MemberwiseClone();
+            c.ls = ls.ConvertAll(d => d.Target is Object o && map.TryGetValue(o, out var n) ? Delegate.CreateDelegate(d.GetType(), n, d.Method) : d);
+            return c;
+        }
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction a) => ls.Add(a);
+        public void Invoke() { foreach (UnityAction a in ls.ToArray()) a(); }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> a) => ls.Add(a);
+        public void Invoke(T0 v) { foreach (UnityAction<T0> a in ls.ToArray()) a(v); }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+
+    public class Graphic : MonoBehaviour { public Color color = Color.white; }
+    public class Text : Graphic { public string text = ""; }
+    public class Image : Graphic { public Sprite sprite; }
+    public class Selectable : MonoBehaviour { public bool interactable = true; }
+    public class Button : Selectable { public UnityEvent onClick = new UnityEvent(); }
+
+    public class Slider : Selectable
+    {
+        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
+        float v;
+        public float value { get => v; set { if (v != (v = Mathf.Clamp01(value))) onValueChanged.Invoke(v); } }
+    }
+
+    public class Toggle : Selectable
+    {
+        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+        bool on;
+        public bool isOn { get => on; set { if (on != (on = value)) onValueChanged.Invoke(on); } }
+    }
+}
