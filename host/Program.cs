@@ -69,6 +69,11 @@ public static class Program
             case "leave":
                 PlayGamesPlatform.Instance.RealTime.Disconnect(w[1]);
                 break;
+            case "toggle":
+                GameObject tg = GameObject.Find(w[1]);
+                if (tg == null) { Console.WriteLine("no active object " + w[1]); return; }
+                tg.GetComponent<Toggle>().isOn = true;
+                break;
             case "where":
                 GameObject at = GameObject.Find(w[1]);
                 if (at == null) Console.WriteLine("no active object " + w[1]);

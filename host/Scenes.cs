@@ -127,7 +127,7 @@ public static class Scenes
         ui.GameOverPanel = Go("GameOverPanel", canvas, false);
         ui.gameOverText = Label("gameOverText", ui.GameOverPanel);
         ui.replayButton = Add<Button>("replayButton", ui.GameOverPanel);
-        ui.nextButton = Add<Button>("nextButton", ui.GameOverPanel);
+        ui.nextButton = Add<Button>("nextButton", ui.GameOverPanel, false);
         coins.coinPopup = Panel<CoinPopup>(ui.GameOverPanel, "CoinPopup");
         coins.coinText = Label("coinText", coins.coinPopup);
 
