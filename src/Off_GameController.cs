@@ -233,7 +233,7 @@ public class Off_GameController : MonoBehaviour {
             if (GameController.instance.Trackid >= 0)
             {
 				AchievementData.Instance.Winagame = 1;
-				UIManager.instance.onGameOver("You", "Next");
+				UIManager.instance.onGameOver(participantId, "Next");
                 foreach (var pair in allPlayers)
                 {
 					BotControlScript sc = pair.Value;

@@ -144,6 +144,7 @@ public class OnlineTests
         Room(2);
         R("wait 12", "from p1 P 0 0 -2.25 0 0 0", "stick 0 1", "wait 1", "stick 0 0", "wait 4");
         Assert.True(U.nextButton.gameObject.activeSelf);
+        Assert.Equal("p2 is Loser!", U.gameOverText.text);
         Assert.Equal(10, PlayerPrefs.GetInt("Level"));
         Assert.Single(TrackController.instance.chairs);
         Assert.False(On("p2"));
