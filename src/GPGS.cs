@@ -86,8 +86,6 @@ public class GPGS : MonoBehaviour, RealTimeMultiplayerListener {
         PlayGamesPlatform.Instance.RealTime.SendMessageToAll(reliable, Encoding.UTF8.GetBytes(msg));
     }
 
-    public void OnRoomSetupProgress(float percent) { }
-
     public void OnRoomConnected(bool success)
     {
         if (!success)
@@ -102,10 +100,6 @@ public class GPGS : MonoBehaviour, RealTimeMultiplayerListener {
     public void OnLeftRoom() { Debug.Log("Left the room"); }
 
     public void OnParticipantLeft(Participant participant) { GameController.instance.OnPlayerOut(participant.ParticipantId); }
-
-    public void OnPeersConnected(string[] participantIds) { }
-
-    public void OnPeersDisconnected(string[] participantIds) { }
 
     // "P x y z rx ry rz" pose, "A speed dir sit wave trigger" animator, "O id" a participant is out.
     public void OnRealTimeMessageReceived(bool isReliable, string senderId, byte[] data)

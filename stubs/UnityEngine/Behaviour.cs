@@ -24,18 +24,13 @@ namespace UnityEngine
         internal bool awoken, started, live;
         public Coroutine StartCoroutine(IEnumerator e) => Engine.Run(this, e);
         public void StopCoroutine(IEnumerator e) => Engine.Stop(this, c => c.e == e);
-        public void StopCoroutine(Coroutine r) => Engine.Stop(this, c => c == r);
-        public void StopAllCoroutines() => Engine.Stop(this, c => true);
-        public void Invoke(string m, float t) => InvokeRepeating(m, t, 0);
         public void InvokeRepeating(string m, float t, float rate) => Engine.invokes.Add(new Engine.Inv { b = this, m = m, at = Time.t + t, rate = rate });
         public void CancelInvoke(string m = null) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.b, this) && (m == null || i.m == m) && (i.off = true));
         public static void print(object m) => Debug.Log(m);
         internal override void Fresh() => awoken = started = live = false;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour b;
         internal IEnumerator e;
@@ -45,18 +40,17 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float s;
         public WaitForSeconds(float seconds) { s = seconds; }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; private set; }
-        public float progress { get; private set; } = 0.9f;
         public bool allowSceneActivation = true;
         public event Action<AsyncOperation> completed;
-        internal void Done() { isDone = true; progress = 1; completed?.Invoke(this); }
+        internal void Done() { isDone = true; completed?.Invoke(this); }
     }
 }

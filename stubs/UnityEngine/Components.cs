@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public static Camera main =>
             Engine.objects.Find(g => g.tag == "MainCamera" && g.activeInHierarchy && g.GetComponent<Camera>()?.enabled == true)?.GetComponent<Camera>();
     }
@@ -18,7 +17,6 @@ namespace UnityEngine
     {
         Dictionary<string, float> f = new Dictionary<string, float>();
         Dictionary<string, bool> b = new Dictionary<string, bool>();
-        List<(string s, StateMachineBehaviour b)> smbs = new List<(string s, StateMachineBehaviour b)>();
         string state = "Base Layer.Idle";
         public float speed = 1f;
         public bool applyRootMotion = true;
@@ -28,25 +26,15 @@ namespace UnityEngine
         public void SetBool(string n, bool v) => b[n] = v;
         public bool GetBool(string n) => b.TryGetValue(n, out var v) && v;
         public void SetTrigger(string n) => b[n] = true;
-        public void ResetTrigger(string n) => b[n] = false;
         public bool IsInTransition(int layer) => false;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { fullPathHash = StringToHash(state) };
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => default;
-        public void Play(string name)
-        {
-            State(x => x.OnStateExit(this, GetCurrentAnimatorStateInfo(0), 0));
-            state = name.Contains('.') ? name : "Base Layer." + name;
-            State(x => x.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0));
-        }
-        public void AddBehaviour(string fullPath, StateMachineBehaviour smb) => smbs.Add((fullPath, smb)); // host's part
-        void State(Action<StateMachineBehaviour> a) { foreach (var x in smbs.ToArray()) if (x.s == state) a(x.b); }
         internal void Tick()
         {
             float dt = Time.deltaTime * speed, v = GetFloat("Speed") * 4f * dt, yaw = GetFloat("Direction") * 120f * dt;
             var t = transform;
             if (applyRootMotion && v != 0) t.position += t.forward * v;
             if (applyRootMotion && yaw != 0) t.rotation = Quaternion.Euler(0, yaw, 0) * t.rotation;
-            try { State(x => x.OnStateUpdate(this, GetCurrentAnimatorStateInfo(0), 0)); } catch (Exception e) { Engine.Err(e); }
         }
         internal override void Fresh()
         {
@@ -55,12 +43,7 @@ namespace UnityEngine
         }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject => Activator.CreateInstance<T>();
-    }
-
-    public class StateMachineBehaviour : ScriptableObject
+    public class StateMachineBehaviour : Object
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
@@ -70,7 +53,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public float mass = 1f;
-        public bool isKinematic, useGravity = true;
     }
 
     public class Collider : Component
@@ -99,7 +81,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public class Material : Object
@@ -111,7 +92,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material m;
         bool own;
         public Material material
@@ -127,32 +107,28 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class Texture2D : Object
     {
         public int width, height;
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        internal Texture2D() : this(100, 100) { }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public float pixelsPerUnit { get; private set; }
         Vector2 pv;
-        internal Sprite() : this(new Texture2D(), new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f), 100) { }
-        Sprite(Texture2D t, Rect r, Vector2 p, float ppu) { texture = t; rect = r; pv = p; pixelsPerUnit = ppu; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite(texture, rect, pivot, pixelsPerUnit);
+        internal Sprite() : this(new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f), 100) { }
+        Sprite(Rect r, Vector2 p, float ppu) { rect = r; pv = p; pixelsPerUnit = ppu; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite(rect, pivot, pixelsPerUnit);
         public Bounds bounds => new Bounds(new Vector3((0.5f - pv.x) * rect.width, (0.5f - pv.y) * rect.height, 0) / pixelsPerUnit, new Vector3(rect.width, rect.height, 0) / pixelsPerUnit);
     }
 
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
     }
 
     public class AudioClip : Object { }
@@ -161,7 +137,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
         public bool isPlaying { get; private set; }
         public List<AudioClip> played = new List<AudioClip>(); // host's part: clips started by Play/PlayOneShot
         public void Play() { isPlaying = true; played.Add(clip); }

@@ -217,7 +217,7 @@ namespace UnityEngine
             op?.Done();
         }
 
-        internal static T Clone<T>(T o, Transform parent, (Vector3 p, Quaternion r)? at) where T : Object
+        internal static T Clone<T>(T o, (Vector3 p, Quaternion r)? at) where T : Object
         {
             if (!(o is GameObject) && !(o is Component)) return (T)o.Copy();
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -233,7 +233,6 @@ namespace UnityEngine
                             var y = Map(x, map);
                             if (!ReferenceEquals(x, y)) f.SetValue(c, y);
                         }
-            if (parent is not null) g.transform.SetParent(parent, false);
             if (at != null) { g.transform.position = at.Value.p; g.transform.rotation = at.Value.r; }
             if (g.activeInHierarchy) Walk(g, true);
             return (T)map[o];

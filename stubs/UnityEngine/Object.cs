@@ -16,14 +16,10 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !(o is null) && !o.dead;
-        public override string ToString() => name + " (" + GetType().Name + ")";
         internal Object Copy() => (Object)MemberwiseClone();
         public static void Destroy(Object o, float t = 0) => Engine.Destroy(o, t);
         public static void DontDestroyOnLoad(Object o) { if (((o as Component)?.gameObject ?? o as GameObject) is GameObject g) g.ddol = true; }
-        public static T Instantiate<T>(T o) where T : Object => Engine.Clone(o, null, null);
-        public static T Instantiate<T>(T o, Transform parent) where T : Object => Engine.Clone(o, parent, null);
-        public static T Instantiate<T>(T o, Vector3 p, Quaternion r) where T : Object => Engine.Clone(o, null, (p, r));
-        public static T FindObjectOfType<T>() where T : Object { var a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
+        public static T Instantiate<T>(T o, Vector3 p, Quaternion r) where T : Object => Engine.Clone(o, (p, r));
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var l = new List<T>();
@@ -50,7 +46,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
             foreach (var t in types) AddComponent(t);
         }
-        public GameObject gameObject => this;
         public bool activeSelf => self;
         public bool activeInHierarchy => !dead && self && (transform.p is null ? !asset : transform.p.gameObject.activeInHierarchy);
         public void SetActive(bool v)
@@ -88,7 +83,6 @@ namespace UnityEngine
         }
         public static GameObject Find(string n) => Engine.objects.Find(g => g.name == n && g.activeInHierarchy);
         public static GameObject[] FindGameObjectsWithTag(string t) => Engine.objects.FindAll(g => g.tag == t && g.activeInHierarchy).ToArray();
-        public static GameObject FindWithTag(string t) => Engine.objects.Find(g => g.tag == t && g.activeInHierarchy);
         public void SendMessage(string m, object v = null)
         {
             if (activeInHierarchy) foreach (var c in comps.ToArray()) if (c is MonoBehaviour b && !b.dead) Engine.Send(b, m, v);
@@ -100,13 +94,9 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool all = false) => gameObject.GetComponentInChildren<T>(all);
         public T[] GetComponentsInChildren<T>(bool all = false) => gameObject.GetComponentsInChildren<T>(all);
-        public void SendMessage(string m, object v = null) => gameObject.SendMessage(m, v);
         internal virtual void Fresh() { }
     }
 
@@ -116,21 +106,16 @@ namespace UnityEngine
         internal Quaternion lr = Quaternion.identity;
         internal Transform p;
         internal List<Transform> kids = new List<Transform>();
-        public Vector3 localPosition { get => lp; set => lp = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
+        public Vector3 localPosition { set => lp = value; }
         public Vector3 localScale { get => ls; set => ls = value; }
-        public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles => lr.eulerAngles;
         public Vector3 position { get => p is null ? lp : p.TransformPoint(lp); set => lp = p is null ? value : p.InverseTransformPoint(value); }
         public Quaternion rotation { get => p is null ? lr : p.rotation * lr; set => lr = p is null ? value : Quaternion.Inverse(p.rotation) * value; }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 lossyScale => p is null ? ls : Vector3.Scale(p.lossyScale, ls);
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Transform parent { get => p; set => SetParent(value); }
-        public Transform root => p is null ? this : p.root;
+        public Vector3 forward => rotation * Vector3.forward;
         public int childCount => kids.Count;
         public Transform GetChild(int i) => kids[i];
-        public Transform Find(string n) => kids.Find(k => k.name == n);
         public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
         public void SetParent(Transform np, bool stays = true)
         {
@@ -148,8 +133,6 @@ namespace UnityEngine
             }
             Engine.ActiveChanged(gameObject, was);
         }
-        public void Rotate(float x, float y, float z) => lr *= Quaternion.Euler(x, y, z);
-        public void Rotate(Vector3 e) => lr *= Quaternion.Euler(e);
         public void LookAt(Transform t) => LookAt(t.position);
         public void LookAt(Vector3 w) { if (w != position) rotation = Quaternion.LookRotation(w - position); }
         public Vector3 TransformPoint(Vector3 v) => position + rotation * Vector3.Scale(lossyScale, v);
@@ -171,7 +154,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 anchorMin, anchorMax, pivot, sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, lp.z); }
+        public Vector2 anchoredPosition { set => localPosition = new Vector3(value.x, value.y, lp.z); }
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 }

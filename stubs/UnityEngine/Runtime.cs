@@ -13,14 +13,13 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
     }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-        public static bool GetKey(KeyCode k) => down.Contains(k);
         public static float GetAxis(string n) => axes.TryGetValue(n, out var v) ? v : 0f;
         public static void Press(KeyCode k) => down.Add(k); // host's part
         public static void SetAxis(string n, float v) => axes[n] = v; // host's part
@@ -35,8 +34,7 @@ namespace UnityEngine
     public static class Application
     {
         public static bool quit; // host's part
-        static int fps = -1;
-        public static int targetFrameRate { get => fps; set => Debug.Log("Application.targetFrameRate = " + (fps = value)); }
+        public static int targetFrameRate { set => Debug.Log("Application.targetFrameRate = " + value); }
         public static void Quit() { quit = true; Debug.Log("Application.Quit"); }
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
     }
@@ -45,21 +43,17 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> d = new Dictionary<string, object>();
         public static int GetInt(string k, int def = 0) => d.TryGetValue(k, out var v) && v is int i ? i : def;
-        public static float GetFloat(string k, float def = 0f) => d.TryGetValue(k, out var v) && v is float f ? f : def;
         public static string GetString(string k, string def = "") => d.TryGetValue(k, out var v) && v is string s ? s : def;
         public static void SetInt(string k, int v) => d[k] = v;
-        public static void SetFloat(string k, float v) => d[k] = v;
         public static void SetString(string k, string v) => d[k] = v;
         public static bool HasKey(string k) => d.ContainsKey(k);
         public static void DeleteKey(string k) => d.Remove(k);
         public static void DeleteAll() => d.Clear();
-        public static void Save() { }
     }
 
     public static class Debug
     {
         public static void Log(object m) => Console.Out.WriteLine(m ?? "Null");
-        public static void LogWarning(object m) => Console.Out.WriteLine("Warning: " + m);
         public static void LogError(object m) => Console.Error.WriteLine("Error: " + m);
         public static void LogException(Exception e) => Console.Error.WriteLine(e);
     }
@@ -77,7 +71,4 @@ namespace UnityEngine
     }
 
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    public class SerializeField : Attribute { }
-    public class HideInInspector : Attribute { }
 }

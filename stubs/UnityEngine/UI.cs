@@ -4,25 +4,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
     {
         internal List<Delegate> ls = new List<Delegate>();
-        public void RemoveAllListeners() => ls.Clear();
         internal UnityEventBase Copy(Dictionary<object, object> map)
         {
             var c = (UnityEventBase)MemberwiseClone();
             c.ls = ls.ConvertAll(d => d.Target is Object o && map.TryGetValue(o, out var n) ? Delegate.CreateDelegate(d.GetType(), n, d.Method) : d);
             return c;
         }
-    }
-
-    public class UnityEvent : UnityEventBase
-    {
-        public void AddListener(UnityAction a) => ls.Add(a);
-        public void Invoke() { foreach (UnityAction a in ls.ToArray()) a(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
@@ -39,20 +31,19 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour { public Color color = Color.white; }
     public class Text : Graphic { public string text = ""; }
     public class Image : Graphic { public Sprite sprite; }
-    public class Selectable : MonoBehaviour { public bool interactable = true; }
-    public class Button : Selectable { public UnityEvent onClick = new UnityEvent(); }
+    public class Button : MonoBehaviour { }
 
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
         public UnityEvent<float> onValueChanged = new UnityEvent<float>();
         float v;
         public float value { get => v; set { if (v != (v = Mathf.Clamp01(value))) onValueChanged.Invoke(v); } }
     }
 
-    public class Toggle : Selectable
+    public class Toggle : MonoBehaviour
     {
         public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
         bool on;
-        public bool isOn { get => on; set { if (on != (on = value)) onValueChanged.Invoke(on); } }
+        public bool isOn { set { if (on != (on = value)) onValueChanged.Invoke(on); } }
     }
 }
