@@ -23,7 +23,7 @@ public class iTween : MonoBehaviour
         var s = target.transform.localScale;
         var tw = target.AddComponent<iTween>();
         tw.from = s;
-        tw.to = args["scale"] is Vector3 v ? v : new Vector3(F(args, "x", s.x), F(args, "y", s.y), F(args, "z", s.z));
+        tw.to = new Vector3(F(args, "x", s.x), F(args, "y", s.y), F(args, "z", s.z));
         tw.time = F(args, "time", 1f);
         tw.ease = args["easetype"] is EaseType e ? e : EaseType.linear;
     }
