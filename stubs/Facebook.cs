@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK: a plain stand-in for the social network SDK (sign-in services and a game's server).
+// Stand-in for the Facebook SDK: a plain stand-in for the social network's sign-in and app requests.
 using System.Collections.Generic;
 using UnityEngine;
 
