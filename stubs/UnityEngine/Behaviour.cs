@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Behaviour, MonoBehaviour, coroutines and yield instructions.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -49,8 +48,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool isDone { get; private set; }
-        public bool allowSceneActivation = true;
-        public event Action<AsyncOperation> completed;
-        internal void Done() { isDone = true; completed?.Invoke(this); }
+        internal void Done() { isDone = true; }
     }
 }

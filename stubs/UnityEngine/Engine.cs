@@ -44,7 +44,7 @@ namespace UnityEngine
                 foreach (var g in objects.ToArray())
                     if (g.activeInHierarchy) foreach (var c in g.comps.ToArray()) if (c is Animator a && a.enabled && !a.dead) a.Tick();
                 Physics();
-                if (pending >= 0 && (pendingOp == null || pendingOp.allowSceneActivation)) DoLoad(pending, pendingOp);
+                if (pending >= 0) DoLoad(pending, pendingOp);
             }
             finally { Input.down.Clear(); inFrame = false; }
         }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Object, GameObject, Component, Transform and RectTransform.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -39,12 +38,11 @@ namespace UnityEngine
         internal bool self = true, ddol, asset;
         public string tag = "Untagged";
         public Transform transform { get; internal set; }
-        public GameObject(string name = "New Game Object", params Type[] types)
+        public GameObject(string name = "New Game Object")
         {
             this.name = name;
             comps.Add(transform = new Transform { gameObject = this });
             Engine.objects.Add(this);
-            foreach (var t in types) AddComponent(t);
         }
         public bool activeSelf => self;
         public bool activeInHierarchy => !dead && self && (transform.p is null ? !asset : transform.p.gameObject.activeInHierarchy);
@@ -100,7 +98,7 @@ namespace UnityEngine
         internal virtual void Fresh() { }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 lp, ls = Vector3.one;
         internal Quaternion lr = Quaternion.identity;
@@ -116,7 +114,6 @@ namespace UnityEngine
         public Vector3 forward => rotation * Vector3.forward;
         public int childCount => kids.Count;
         public Transform GetChild(int i) => kids[i];
-        public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
         public void SetParent(Transform np, bool stays = true)
         {
             if (ReferenceEquals(np, p)) return;
