@@ -19,7 +19,6 @@ namespace UnityEngine
         Dictionary<string, bool> b = new Dictionary<string, bool>();
         string state = "Base Layer.Idle";
         public float speed = 1f;
-        public bool applyRootMotion = true;
         public static int StringToHash(string s) { int h = 0; foreach (char c in s) h = h * 31 + c; return h; }
         public void SetFloat(string n, float v) => f[n] = v;
         public float GetFloat(string n) => f.TryGetValue(n, out var v) ? v : 0f;
@@ -33,8 +32,8 @@ namespace UnityEngine
         {
             float dt = Time.deltaTime * speed, v = GetFloat("Speed") * 4f * dt, yaw = GetFloat("Direction") * 120f * dt;
             var t = transform;
-            if (applyRootMotion && v != 0) t.position += t.forward * v;
-            if (applyRootMotion && yaw != 0) t.rotation = Quaternion.Euler(0, yaw, 0) * t.rotation;
+            if (v != 0) t.position += t.forward * v;
+            if (yaw != 0) t.rotation = Quaternion.Euler(0, yaw, 0) * t.rotation;
         }
         internal override void Fresh()
         {
@@ -138,10 +137,9 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool isPlaying { get; private set; }
-        public List<AudioClip> played = new List<AudioClip>(); // host's part: clips started by Play/PlayOneShot
-        public void Play() { isPlaying = true; played.Add(clip); }
+        public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f) => played.Add(c);
+        public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
     }
 }

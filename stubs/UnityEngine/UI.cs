@@ -35,9 +35,8 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
         float v;
-        public float value { get => v; set { if (v != (v = Mathf.Clamp01(value))) onValueChanged.Invoke(v); } }
+        public float value { get => v; set => v = Mathf.Clamp01(value); }
     }
 
     public class Toggle : MonoBehaviour
