@@ -34,10 +34,9 @@ public class ChairCollisionExplosion : MonoBehaviour {
 			}
 			if (timer > 5f)//when time out 5 sec, emd game
 			{
-				// In multiplayer the timer is not reset, so this branch runs again every physics
-				// step while contact continues.
 				if (GameController.instance.isMultiplayerReady)
 				{
+					timer = 0;
 					if (GameController.instance.myParticipantId == participantId)
 					{
 						GameController.instance.EndMultiPlayerGame(participantId);//send message for end game
@@ -88,6 +87,7 @@ public class ChairCollisionExplosion : MonoBehaviour {
 	{
 		// Cancels every pending invoke on this component, not just the blink.
 		CancelInvoke();			// first cancel all outstanding invokes
+		_blinkCounter = 0;		// start counting afresh
 		_isRandomColor = true;	// Set random color..
 		_stopBlink = times;		// How many times will we blink..
 		InvokeRepeating("BlinkInvoke", speed, speed); 

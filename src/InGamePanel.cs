@@ -29,7 +29,8 @@ public class InGamePanel : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Polls the back key every frame while the panel is enabled, and treats it the same as pause.
+    /// Polls the back key every frame while the panel is enabled: it pauses where the pause button
+    /// shows, and online it only opens the popup, as the match goes on.
     /// </summary>
     IEnumerator CheckForBackButton()
     {
@@ -47,7 +48,10 @@ public class InGamePanel : MonoBehaviour {
 
 	public void OnBackButtonClicked()
 	{
-		OnPauseButtonClicked ();
+		if (pauseButton.activeSelf)
+			OnPauseButtonClicked ();
+		else
+			UIManager.instance.PopupPanel.SetActive(true);
 	}
 
     /// <summary>

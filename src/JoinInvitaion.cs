@@ -62,9 +62,7 @@ public class JoinInvitaion : MonoBehaviour {
 			invitation.transform.GetChild (3).GetComponent<InvitationButtons>().invitationId=allInvitation[i].InvitationId;
 
 			if (invitationObjects.Count > 2) {
-				// Rect is a value type, so Set changes only a copy and the content area keeps its
-				// size.
-				content.rect.Set (content.rect.x, content.rect.y, content.rect.width, content.rect.height + 300);
+				content.sizeDelta = new Vector2 (content.sizeDelta.x, content.rect.height + 300);
 			}
 
 		}

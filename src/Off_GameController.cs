@@ -178,7 +178,7 @@ public class Off_GameController : MonoBehaviour {
 					}else 
 						playersc.SetPlayerTrigger (0);
 					
-					if (GameController.instance.myParticipantId == GPGS.instance.GetMyParticipantId () && playersc.isReserved)
+					if (pair.Key == GPGS.instance.GetMyParticipantId () && playersc.isReserved)
 						Camera.main.gameObject.GetComponent<CameraFollow> ().SetToPosition ();
 				}
 				UIManager.instance.joyStick.gameObject.SetActive(false);

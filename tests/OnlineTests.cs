@@ -69,7 +69,9 @@ public class OnlineTests
         Assert.True(Vector3.Distance(b, p3.position) < 0.1f);
         Assert.Equal(90, p3.localEulerAngles.y, 1);
         Assert.NotNull(P.RealTime.GetSelf());
-        R("key Escape", "PopupPanel OnMainMenuButtonClicked");
+        R("key Escape");
+        Assert.True(U.PopupPanel.activeSelf && Time.timeScale == 1);
+        R("PopupPanel OnMainMenuButtonClicked");
         Assert.Null(P.RealTime.GetSelf());
         Assert.Empty(Engine.Errors);
     }
@@ -95,14 +97,15 @@ public class OnlineTests
     [Fact]
     public void Invitations()
     {
-        Online("invite i1 Bob", "invite i2 Cat", "UIManager OnGrpPlayButtonClicked",
+        Online("invite i1 Bob", "invite i2 Cat", "invite i4 Eve", "UIManager OnGrpPlayButtonClicked",
             "UIManager OnCreateGrpButtonClicked", "UIManager OnJoinGrpButtonClicked");
+        Assert.Equal(400, GameObject.Find("content").GetComponent<RectTransform>().rect.height);
         Transform row = GameObject.Find("i2").transform;
         Assert.Equal("Cat", row.GetChild(1).GetComponent<Text>().text);
         Assert.NotNull(row.GetChild(0).GetComponent<Image>().sprite);
         R("Decline OnDeclineButtonsClicked");
         Assert.False(On("i1"));
-        Assert.Single(GPGS.instance.allInvitation);
+        Assert.Equal(2, GPGS.instance.allInvitation.Count);
         R("key Escape");
         Assert.True(U.GrpPlayPanel.activeSelf && !U.JoinInvitaionPanel.activeSelf);
         R("UIManager OnCreateGrpButtonClicked", "invite i3 Dan", "UIManager OnJoinGrpButtonClicked", "Accept OnAcceptButtonClicked");
@@ -119,6 +122,7 @@ public class OnlineTests
         Room(1);
         R("wait 12", "from p1 P 0 0 0 0 0 0", "wait 2");
         Assert.Equal("You are Loser!", U.gameOverText.text);
+        Assert.Equal(5, Camera.main.orthographicSize);
         Assert.Equal(0, PlayerPrefs.GetInt("Won2gameinraw"));
         Assert.True(Sent("O p0"));
         Assert.False(On("p0"));
