@@ -16,15 +16,13 @@ public class BotControlScript : MonoBehaviour
             return;
         Animator anim = GetComponent<Animator>();
         anim.speed = animSpeed;
-        GameController gc = GameController.instance;
-        bool local = gc.isMultiplayerReady ? participantId == gc.myParticipantId : playerType == PlayerType.Player;
         if (isReserved)
         {
             anim.SetFloat("Speed", 0);
             anim.SetFloat("Direction", 0);
             anim.SetBool("Sit", true);
         }
-        else if (local)
+        else if (IsLocal())
         {
             anim.SetFloat("Speed", CnControls.CnInputManager.GetAxis("Vertical"));
             anim.SetFloat("Direction", CnControls.CnInputManager.GetAxis("Horizontal"));
@@ -35,6 +33,13 @@ public class BotControlScript : MonoBehaviour
             anim.SetFloat("Direction", direction);
         }
         // Remote online runners are driven by PlayerData.
+    }
+
+    // The runner this device steers: by participant online, by type offline.
+    public bool IsLocal()
+    {
+        GameController gc = GameController.instance;
+        return gc.isMultiplayerReady ? participantId == gc.myParticipantId : playerType == PlayerType.Player;
     }
 
     public void SetPlayerTrigger(int n)

@@ -16,9 +16,7 @@ public class PlayerLevelManager : MonoBehaviour
         {
             score = value;
             GetComponentInChildren<LevelIndicator>().SetText(value);
-            BotControlScript bot = GetComponent<BotControlScript>();
-            GameController gc = GameController.instance;
-            if (gc.isMultiplayerReady ? bot.participantId == gc.myParticipantId : bot.playerType == PlayerType.Player)
+            if (GetComponent<BotControlScript>().IsLocal())
                 PlayerPrefs.SetInt("Level", value);
         }
     }
