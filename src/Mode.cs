@@ -9,8 +9,8 @@ public class Mode : MonoBehaviour {
 	void Start () {
 	if(PlayerPrefs.HasKey("Mode"))
     {
-        string a = PlayerPrefs.GetString("Mode");
-        if(a.Equals("offline"))
+        string mode = PlayerPrefs.GetString("Mode");
+        if(mode.Equals("offline"))
         {
             
             players.enabled = true;

@@ -102,10 +102,10 @@ public class Off_GameController : MonoBehaviour {
         {
             // GetRandomNumber only returns names not yet in allPlayers, so the same enemy is never
             // picked twice.
-            string mystring = playersName[GetRandomNumber()];
+            string enemyName = playersName[GetRandomNumber()];
             for (int k = 0; k < players.Count; k++)
             {
-                if (players[k].name == mystring)
+                if (players[k].name == enemyName)
                 {
                     player = players[k];
                     players[k].SetActive(true);
@@ -129,11 +129,11 @@ public class Off_GameController : MonoBehaviour {
 
 			player.transform.position = points[j+1].transform.position;
 			player.transform.rotation = points[j+1].transform.rotation;
-            player.name = mystring;
+            player.name = enemyName;
             player.GetComponent<Rigidbody>().mass = 10;
             player.GetComponent<BotControlScript>().playerType = PlayerType.Enemy;
-            if (!allPlayers.ContainsKey(mystring))
-                allPlayers.Add(mystring, player.GetComponent<BotControlScript>());
+            if (!allPlayers.ContainsKey(enemyName))
+                allPlayers.Add(enemyName, player.GetComponent<BotControlScript>());
         }
     }
 	public void CountDownStart()
