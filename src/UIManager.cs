@@ -313,38 +313,38 @@ public class UIManager : MonoBehaviour {
         {
             // Every player in the shared list becomes controllable again.
             Dictionary<string, BotControlScript> players = Off_GameController.Instance.allPlayers;
-            foreach (KeyValuePair<string,BotControlScript> botController in players)
+            foreach (KeyValuePair<string,BotControlScript> pair in players)
             {
-                BotControlScript bc = botController.Value;
+                BotControlScript bc = pair.Value;
                 bc.playerType = PlayerType.Player;
             }
             nextButton.gameObject.SetActive(false);
         }
         else
         {
-            GameObject[] gr = GameObject.FindGameObjectsWithTag("Player");
-            for (int i = 0; i < gr.Length; i++)
+            GameObject[] runners = GameObject.FindGameObjectsWithTag("Player");
+            for (int i = 0; i < runners.Length; i++)
             {
-                SimpleAI ss = gr[i].GetComponent<SimpleAI>();
+                SimpleAI ai = runners[i].GetComponent<SimpleAI>();
                 // A disabled SimpleAI marks the human; other players are stopped and moved to the
                 // point their playerToFollow names.
-                if (ss.enabled == false)
+                if (ai.enabled == false)
                 {
-                    gr[i].GetComponent<BotControlScript>().playerType = PlayerType.Player;
+                    runners[i].GetComponent<BotControlScript>().playerType = PlayerType.Player;
                 }
                 else
                 {
-                    BotControlScript bs = gr[i].GetComponent<BotControlScript>();
-                    bs.playerType = PlayerType.Enemy;
-                    bs.speed = 0;
-                    ss.isMove = false;
+                    BotControlScript bot = runners[i].GetComponent<BotControlScript>();
+                    bot.playerType = PlayerType.Enemy;
+                    bot.speed = 0;
+                    ai.isMove = false;
                     for (int j = 0; j < TrackController.instance.points.Count; j++)
                     {
-                        if (ss.playerToFollow == TrackController.instance.points[j].name)
+                        if (ai.playerToFollow == TrackController.instance.points[j].name)
                         {
-                            ss.player = TrackController.instance.points[j].gameObject;
-                            ss.gameObject.transform.position = TrackController.instance.points[j].gameObject.transform.position;
-                            ss.gameObject.transform.rotation = TrackController.instance.points[j].transform.rotation;
+                            ai.player = TrackController.instance.points[j].gameObject;
+                            ai.gameObject.transform.position = TrackController.instance.points[j].gameObject.transform.position;
+                            ai.gameObject.transform.rotation = TrackController.instance.points[j].transform.rotation;
                         }
                     }
                 }
