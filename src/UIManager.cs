@@ -127,13 +127,12 @@ public class UIManager : MonoBehaviour {
     {
         SoundController.Instance.ButtonClick();
         // Quick play always uses 7 players, so Trackid is 6.
-        uint number = 7;
-        // Integer Range excludes the max, so this is always 0.
-        uint random = (uint)UnityEngine.Random.Range(0, 1);
+        int number = 7;
         GameController.instance.isAutomatch = true;
-        GameController.instance.playGameVariation = (int)random;
-        GameController.instance.Trackid = (int)number - 1;
-        GameController.instance.maxPlayer = (int)number;
+        // Integer Range excludes the max, so this is always 0.
+        GameController.instance.playGameVariation = UnityEngine.Random.Range(0, 1);
+        GameController.instance.Trackid = number - 1;
+        GameController.instance.maxPlayer = number;
         GameController.instance.GetTheme();
         UIManager.instance.LoadingScreenPanel.SetActive(true);
 
