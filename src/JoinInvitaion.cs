@@ -33,7 +33,7 @@ public class JoinInvitaion : MonoBehaviour {
 
 		for (int i = 0; i < allInvitation.Count; i++) {
 			Debug.Log ("Invitation Created");
-			GameObject invitation = Instantiate (InvitationPrefab,Vector3.zero,Quaternion.identity) as GameObject;
+			GameObject invitation = Instantiate (InvitationPrefab,Vector3.zero,Quaternion.identity);
 			invitation.name = allInvitation [i].InvitationId;
 			invitationObjects.Add (invitation);
 
