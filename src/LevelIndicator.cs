@@ -7,9 +7,7 @@ public class LevelIndicator : MonoBehaviour
 {
 	public void SetText (int number) 
 	{
-		{
-			gameObject.GetComponent<TextMesh> ().text = "+" + number.ToString() + " XP";
-		}
+		gameObject.GetComponent<TextMesh> ().text = "+" + number.ToString() + " XP";
 	}
 		
 	// Update is called once per frame
